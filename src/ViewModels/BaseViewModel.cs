@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 
 namespace ElvoVan.ViewModels

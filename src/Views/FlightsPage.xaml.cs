@@ -5,12 +5,14 @@ using Xamarin.Forms.Xaml;
 namespace ElvoVan.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class FlightDetailsPage : ContentPage
+    public partial class FlightsPage : ContentPage
     {
-        public FlightDetailsPage()
+        public FlightsPage()
         {
-            // No BindingContext is set here, so every XAML binding waits for the caller's.
             InitializeComponent();
+
+            // The view model starts loading the factory's trips when it is built.
+            BindingContext = new FlightsViewModel();
         }
     }
 }

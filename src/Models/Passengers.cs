@@ -1,0 +1,7 @@
+namespace ElvoVan.Models
+{
+    public class Passengers
+    {
+        public string Name { get; set; }
+    }
+}

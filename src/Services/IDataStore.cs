@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace ElvoVan.Services
+{
+    public interface IDataStore<T>
+    {
+        Task<T> GetItemAsync(string id);
+    }
+}

@@ -1,0 +1,61 @@
+using ElvoVan.Models;
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace ElvoVan.ViewModels
+{
+    /// <summary>
+    /// Shell assigns FactoryId from the query string, and its setter starts the load.
+    /// </summary>
+    [QueryProperty(nameof(FactoryId), nameof(FactoryId))]
+    public class LinesViewModel : BaseViewModel
+    {
+        private int factoryId;
+
+        public ObservableCollection<Lines> Lines { get; }
+        public Command LoadLinesCommand { get; }
+
+        public int FactoryId
+        {
+            get => factoryId;
+            set
+            {
+                factoryId = value;
+                LoadLinesCommand.Execute(null);
+            }
+        }
+
+        public LinesViewModel()
+        {
+            Title = "خطوط الشركة";
+            Lines = new ObservableCollection<Lines>();
+            LoadLinesCommand = new Command(async () => await ExecuteLoadLinesCommand());
+        }
+
+        async Task ExecuteLoadLinesCommand()
+        {
+            IsBusy = true;
+            try
+            {
+                var result = await WebService.GetLinesByFactoryId(FactoryId);
+
+                Lines.Clear();
+                int row = 1;
+                foreach (var line in result?.data)
+                {
+                    line.Index = row++;
+                    Lines.Add(line);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+    }
+}
