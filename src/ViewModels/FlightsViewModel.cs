@@ -107,14 +107,14 @@ namespace ElvoVan.ViewModels
 
         }
         /// <summary>
-        /// Both bounds are inclusive and compare full DateTime values including the time of day.
-        /// With both dates set to DateTime.Now at construction, almost nothing matches until the
-        /// user changes them.
+        /// Both bounds are inclusive and compare calendar dates, so a trip that starts at any time
+        /// on the last day is kept. With both dates set to today at construction, only today's
+        /// trips match until the user changes them.
         /// </summary>
         private void FilterWithDate()
         {
             // Trips with no start time are excluded, because a comparison with null is false.
-            var sortedlist = AllTrips.Where(x => x.startDateTime >= dateFrom).Where(x => x.startDateTime <= dateto);
+            var sortedlist = AllTrips.Where(x => x.startDateTime?.Date >= dateFrom.Date).Where(x => x.startDateTime?.Date <= dateto.Date);
             Trips.Clear();
             int row = 1;
             foreach (var item in sortedlist)
