@@ -160,9 +160,9 @@ namespace ElvoVan.ViewModels
             LoadTripsCommand = new Command(async () => await ExecuteLoadItemsCommand(Constants.FactoryIdM));
             DetailsCommand = new Command<Trips>(FlightDetailsCommandExcute);
             FilterCommand = new Command(FilterWithDate);
-            // The first load starts off the UI thread and is not awaited. Trips is therefore
-            // modified from a background thread.
-            Task.Run(async () => await ExecuteLoadItemsCommand(Constants.FactoryIdM));
+            // The first load is not awaited. It starts on the UI thread, so its continuation and
+            // that of a load overlapping it change Trips there one after the other.
+            LoadTripsCommand.Execute(null);
         }
 
         private async void FlightDetailsCommandExcute(Trips item)
