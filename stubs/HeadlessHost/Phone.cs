@@ -127,8 +127,15 @@ namespace HeadlessHost
             var end = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < end)
             {
-                if (Invoke(condition))
-                    return true;
+                try
+                {
+                    if (Invoke(condition))
+                        return true;
+                }
+                catch (InvalidOperationException)
+                {
+                    // A collection changed by another thread while the condition read it.
+                }
                 Thread.Sleep(20);
             }
             return false;
