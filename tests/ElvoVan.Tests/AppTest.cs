@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using ElvoVan.Helper;
+using ElvoVan.ViewModels;
 using ElvoVan.Views;
 using HeadlessHost;
 using Microsoft.Extensions.Hosting;
@@ -68,7 +70,35 @@ namespace ElvoVan.Tests
         {
             Start();
             SignIn(Email, Password);
-            WaitForPage<AboutPage>();
+            WaitForText("مصنع النيل للنسيج");
+        }
+
+        protected static int[] Ids(FlightsViewModel trips) => Phone.Invoke(() => trips.Trips.Select(trip => trip.id).ToArray());
+
+        protected static int[] Rows(FlightsViewModel trips) => Phone.Invoke(() => trips.Trips.Select(trip => trip.Index).ToArray());
+
+        /// <summary>Opens the trips list from the home page, once both of its overlapping loads are done.</summary>
+        protected static FlightsViewModel OpenTrips()
+        {
+            Phone.Tap("قائمةالرحلات الخاصة بالشركة");
+            WaitForPage<FlightsPage>();
+            var trips = ViewModel<FlightsViewModel>();
+            for (int settled = 0; settled < 2; settled++)
+            {
+                Thread.Sleep(settled * 300);
+                WaitFor(() => !trips.IsBusy && Rows(trips).SequenceEqual(new[] { 1, 2, 3, 4 }));
+            }
+            return trips;
+        }
+
+        /// <summary>Opens the details of the trip run in the Nth row with this name.</summary>
+        protected static FlightDetailsViewModel OpenDetails(string tripName, int nth = 1)
+        {
+            Phone.Tap(tripName, nth);
+            WaitForPage<FlightDetailsPage>();
+            var details = ViewModel<FlightDetailsViewModel>();
+            WaitFor(() => details.DriverName != null);
+            return details;
         }
     }
 }

@@ -68,7 +68,6 @@ namespace ElvoVan.Tests
         public void Home_ShowsTheFactory_AndPullLoadsAgain()
         {
             StartSignedIn();
-            WaitForText("مصنع النيل للنسيج");
             var home = ViewModel<AboutViewModel>();
             Assert.Equal(("info@nile-textile.example", 120.5m, 500m), (home.Email, home.Payment, home.AllPayment));
             Assert.Contains("[image]", Phone.Screen());
@@ -92,7 +91,6 @@ namespace ElvoVan.Tests
         public void AccountsPopup_ShowsRemainingPaidAndTotal_AndCloses()
         {
             StartSignedIn();
-            WaitForText("مصنع النيل للنسيج");
 
             Phone.Tap("الحسابات");
             Assert.IsType<PaymentPage>(Phone.Invoke(() => Phone.Front));
