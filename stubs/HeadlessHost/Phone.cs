@@ -5,17 +5,13 @@
 // main page, creates the page of the Shell's root item when the Shell goes there, answers alerts by
 // printing them and returning the cancel answer, shows and closes the toolkit's popups, and prints
 // each page that appears. It draws nothing: Screen lists what the front page or popup would show,
-// and Tap, Fill, Check, Pick, SetDate, Pull and Back do what a finger would.
+// and Tap, Fill, Check, Pick, SetDate, Pull and Go do what a finger would.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -66,7 +62,7 @@ namespace HeadlessHost
             get { lock (output) return output.ToList(); }
         }
 
-        public void Print(string line)
+        void Print(string line)
         {
             lock (output) output.Add(line);
             Console.WriteLine(line);
@@ -142,11 +138,10 @@ namespace HeadlessHost
         }
 
         /// <summary>Starts the app as the phone does: shows its main page and sends Start.</summary>
-        public T Start<T>(Func<T> createApp) where T : Application => Invoke(() =>
+        public void Start(Func<Application> createApp) => Invoke(() =>
         {
             popups.Clear();
-            var started = createApp();
-            app = started;
+            app = createApp();
             app.PageAppearing += (sender, page) =>
             {
                 page.IsPlatformEnabled = true;
@@ -159,7 +154,6 @@ namespace HeadlessHost
             };
             Show(app.MainPage);
             app.SendStart();
-            return started;
         });
 
         /// <summary>Sends Sleep, which saves the properties, as the phone does when the app stops.</summary>
@@ -193,7 +187,7 @@ namespace HeadlessHost
         public Element Front => popups.LastOrDefault() ?? (Element)CurrentPage;
 
         /// <summary>The front element and all it shows, with each collection's items made from its template.</summary>
-        public IEnumerable<Element> Elements() => Walk(Front).Concat(FlyoutMenu());
+        IEnumerable<Element> Elements() => Walk(Front).Concat(FlyoutMenu());
 
         // The Shell holds each flyout menu item as a ShellItem that can be activated.
         IEnumerable<ShellItem> FlyoutMenu()
@@ -358,31 +352,7 @@ namespace HeadlessHost
 
         public void BeginInvokeOnMainThread(Action action) => queue.Add(action);
 
-        public Ticker CreateTicker() => new MainThreadTicker();
-
-        class MainThreadTicker : Ticker
-        {
-            bool enabled;
-
-            protected override void EnableTimer()
-            {
-                enabled = true;
-                Device.StartTimer(TimeSpan.FromMilliseconds(16), () =>
-                {
-                    if (enabled)
-                        SendSignals();
-                    return enabled;
-                });
-            }
-
-            protected override void DisableTimer() => enabled = false;
-        }
-
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-
-        public string GetHash(string input) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(input)));
-
-        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input)));
 
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
         {
@@ -402,11 +372,6 @@ namespace HeadlessHost
 
         public Color GetNamedColor(string name) => Color.Default;
 
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
-            new HttpClient().GetStreamAsync(uri, cancellationToken);
-
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
-
         public void OpenUriAction(Uri uri) => Print($"open: {uri}");
 
         public void StartTimer(TimeSpan interval, Func<bool> callback) => Task.Run(async () =>
@@ -418,8 +383,21 @@ namespace HeadlessHost
 
         public void QuitApplication() => queue.CompleteAdding();
 
+        // The app uses none of these: it has no animations, downloaded images, isolated storage or
+        // native views here.
+
+        public Ticker CreateTicker() => throw new NotSupportedException();
+
+        public string GetHash(string input) => throw new NotSupportedException();
+
+        public string GetMD5Hash(string input) => throw new NotSupportedException();
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
-            new SizeRequest(Size.Zero);
+            throw new NotSupportedException();
 
         // ISystemResourcesProvider
 

@@ -37,12 +37,12 @@ namespace ElvoVan.Tests
             File.Delete(PropertiesFile);
         }
 
-        protected static App Start() => Phone.Start(() => new App());
+        protected static void Start() => Phone.Start(() => new App());
 
-        protected static App Restart()
+        protected static void Restart()
         {
             Phone.Stop();
-            return Start();
+            Start();
         }
 
         protected static void WaitFor(Func<bool> condition) =>
