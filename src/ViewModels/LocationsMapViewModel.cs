@@ -28,11 +28,6 @@ namespace ElvoVan.ViewModels
             }
         }
 
-        public LocationsMapViewModel()
-        {
-            Title = "خط السير";
-        }
-
         /// <summary>
         /// The page adds the map on the first property change after Items is filled; IsBusy turning
         /// false is that one change.
