@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using ElvoVan.Services;
 using ElvoVan.Views;
 using ElvoVan.Helper;
+using ElvoVan.ViewModels;
 using Sharpnado.Shades;
 
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]
@@ -18,6 +19,11 @@ namespace ElvoVan
             Initializer.Initialize();
             DependencyService.Register<MockDataStore>();
             DependencyService.Register<WebService>();
+
+            // Only the shown page's view model follows the connection, so that a loss shows one
+            // alert and a closed page's view model is not kept alive by the connectivity event.
+            PageAppearing += (sender, page) => (page.BindingContext as BaseViewModel)?.CheckWifiContinuously();
+            PageDisappearing += (sender, page) => (page.BindingContext as BaseViewModel)?.StopCheckingWifi();
 
             MainPage = new Main();
             Initialize();

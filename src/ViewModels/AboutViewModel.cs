@@ -93,6 +93,8 @@ namespace ElvoVan.ViewModels
             Application.Current.Properties["EmailM"] = null;
             Application.Current.Properties["PasswordM"] = null;
             Application.Current.Properties["RemeberMeM"] = null;
+            // The page goes with the replaced MainPage, which sends App no PageDisappearing.
+            StopCheckingWifi();
             // Replacing MainPage must run on the UI thread, since this is reached from an async
             // continuation.
             Device.BeginInvokeOnMainThread(() =>

@@ -20,8 +20,8 @@ namespace ElvoVan.ViewModels
         public BaseViewModel()
 
         {
-            // Each view model checks once when it is built and then subscribes to changes, so the
-            // warning shows at start and again on every later loss of connection.
+            // Each view model checks once when it is built and then follows changes while its page
+            // shows, so the warning shows at start and again on every later loss of connection.
             CheckWifiOnStart();
             CheckWifiContinuously();
         }
@@ -39,17 +39,24 @@ namespace ElvoVan.ViewModels
         }
         public void CheckWifiContinuously()
         {
-            //to check connectivity continiously
-            CrossConnectivity.Current.ConnectivityChanged += (sender, args) =>
+            //to check connectivity continiously, while this view model's page shows: App starts
+            // this when the page appears and stops it when it disappears, so Conn first catches up
+            // with changes made while the page was hidden.
+            Conn = !CrossConnectivity.Current.IsConnected ? "تحقق من وجود إتصال بالانترنت" : "";
+            CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
+            CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
+        }
+        public void StopCheckingWifi() => CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
+
+        private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs args)
+        {
+            // The event's own IsConnected value is used rather than querying again, so Conn
+            // follows each reported change.
+            Conn = !args.IsConnected ? "تحقق من وجود إتصال بالانترنت" : "";
+            if (!args.IsConnected)
             {
-                // The event's own IsConnected value is used rather than querying again, so Conn
-                // follows each reported change.
-                Conn = !args.IsConnected ? "تحقق من وجود إتصال بالانترنت" : "";
-                if (!args.IsConnected)
-                {
-                    Application.Current.MainPage.DisplayAlert("الاتصال بالانترنت", "تحقق من وجود إتصال بالانترنت", "حسنا");
-                }
-            };
+                Application.Current.MainPage.DisplayAlert("الاتصال بالانترنت", "تحقق من وجود إتصال بالانترنت", "حسنا");
+            }
         }
         public bool IsBusy
         {

@@ -137,9 +137,13 @@ namespace HeadlessHost
             return false;
         }
 
-        /// <summary>Starts the app as the phone does: shows its main page and sends Start.</summary>
+        /// <summary>
+        /// Starts the app as the phone does: shows its main page and sends Start. The app started
+        /// before ends first, as its process would: its main page disappears.
+        /// </summary>
         public void Start(Func<Application> createApp) => Invoke(() =>
         {
+            app?.MainPage.SendDisappearing();
             popups.Clear();
             app = createApp();
             app.PageAppearing += (sender, page) =>

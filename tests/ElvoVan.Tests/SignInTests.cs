@@ -101,28 +101,35 @@ namespace ElvoVan.Tests
         }
 
         [Fact]
-        public void ConnectionWarning_ShowsWhileOffline_AndClearsWhenConnected()
+        public void ConnectionWarning_ShowsOneAlertWhileOffline_AndClearsWhenConnected()
         {
             const string Warning = "تحقق من وجود إتصال بالانترنت";
             StartSignedIn();
-            var home = ViewModel<AboutViewModel>();
+            OpenTrips();
+            Phone.Go("..");
+            Phone.Tap("الخطوط لخاصة بالشركة");
+            WaitForPage<LinesPage>();
             int mark = Phone.Output.Count;
             try
             {
+                // Only the shown page's view model warns, not the home page's nor a closed page's.
                 CrossConnectivity.Current.ReportChange(false);
+                Assert.Single(OutputSince(mark), "alert: الاتصال بالانترنت: " + Warning);
+                Phone.Go("..");
                 WaitForText(Warning);
-                Assert.Contains("alert: الاتصال بالانترنت: " + Warning, OutputSince(mark));
 
                 // A view model made while offline warns at once.
                 Phone.Tap("الخطوط لخاصة بالشركة");
                 WaitForPage<LinesPage>();
                 Assert.Equal(Warning, ViewModel<LinesViewModel>().Conn);
+                Phone.Go("..");
+                WaitForPage<AboutPage>();
             }
             finally
             {
                 CrossConnectivity.Current.ReportChange(true);
             }
-            Assert.Equal("", home.Conn);
+            WaitFor(() => !Phone.Screen().Contains(Warning));
         }
     }
 }
