@@ -100,11 +100,10 @@ namespace ElvoVan.ViewModels
             Device.BeginInvokeOnMainThread(() =>
             {
                 Application.Current.MainPage = new Views.LoginPage();
-            });
 
-            // This alert is queued straight away, so it may be shown on the page being replaced
-            // rather than on the login page.
-            Application.Current.MainPage.DisplayAlert("فشل تسجيل الدخول", "من فضلك قم بإدخال بريد الكتروني صحيح ورقم سري صحيح", "حسنا");
+                // The alert is shown on the login page that replaces this one.
+                Application.Current.MainPage.DisplayAlert("فشل تسجيل الدخول", "من فضلك قم بإدخال بريد الكتروني صحيح ورقم سري صحيح", "حسنا");
+            });
 
         }
 
