@@ -25,8 +25,9 @@ namespace ElvoVan.ViewModels
             set
             {
                 tripsId = value;
-                // The load is started without awaiting, so the setter returns immediately.
-                Task.Run(async () => await ExecuteLoadItemsCommand(value));
+                // The load is started without awaiting, so the setter returns immediately. It starts
+                // on the UI thread that Shell sets this on, so Items changes there.
+                LoadItemsCommand.Execute(null);
             }
         }
 
@@ -72,7 +73,8 @@ namespace ElvoVan.ViewModels
 
         public void OnAppearing()
         {
-            IsBusy = true;
+            // The load sets IsBusy itself; setting it here first would make its guard drop the load.
+            LoadItemsCommand.Execute(null);
             
         }
     }

@@ -33,6 +33,16 @@ namespace ElvoVan.Tests
             Phone.Invoke(() => passengers.Items.Clear());
             Phone.Pull();
             WaitFor(Loaded);
+            Phone.Invoke(() => passengers.Items.Clear());
+            Phone.Invoke(passengers.OnAppearing);
+            WaitFor(Loaded);
+
+            // Set as Shell sets it, on the UI thread, TripsId loads the list there too.
+            bool offUiThread = false;
+            passengers.Items.CollectionChanged += (sender, e) => offUiThread |= Phone.IsInvokeRequired;
+            Phone.Invoke(() => { passengers.Items.Clear(); passengers.TripsId = passengers.TripsId; });
+            WaitFor(Loaded);
+            Assert.False(offUiThread);
         }
 
         [Fact]
