@@ -8,7 +8,7 @@ namespace ElvoVan.Services
     {
         Task<bool> Login(string email, string password);
         Task<Response<Factories>> GetFactoryByUserId();
-        Task<Response<List<Lines>>> GetLinesByFactoryId(int factoryId);
+        Task<Response<List<Lines>>> GetLinesByFactoryId(string factoryId);
         Task<Response<List<Trips>>> GetTripsByFactoryId(int factoryId);
         Task<Response<TripsDetails>> GetTripsByFactoryDetailsId(int id);
         Task<Response<List<Passengers>>> GetTripsPassengersById(int factoryId, int tripId);

@@ -44,8 +44,8 @@ namespace ElvoVan.Services
         public Task<Response<Factories>> GetFactoryByUserId() =>
             Get<Response<Factories>>($"api/factories/by-user/{Uri.EscapeDataString(Constants.UserIdM)}");
 
-        public Task<Response<List<Lines>>> GetLinesByFactoryId(int factoryId) =>
-            Get<Response<List<Lines>>>($"api/lines/by-factory/{factoryId}");
+        public Task<Response<List<Lines>>> GetLinesByFactoryId(string factoryId) =>
+            Get<Response<List<Lines>>>($"api/lines/by-factory/{Uri.EscapeDataString(factoryId)}");
 
         public Task<Response<List<Trips>>> GetTripsByFactoryId(int factoryId) =>
             Get<Response<List<Trips>>>($"api/trips/by-factory/{factoryId}");

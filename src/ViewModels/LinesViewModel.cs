@@ -7,17 +7,19 @@ using Xamarin.Forms;
 namespace ElvoVan.ViewModels
 {
     /// <summary>
-    /// Shell assigns FactoryId from the query string, and its setter starts the load.
+    /// Shell assigns FactoryId from the query string, and its setter starts the load. It is kept as
+    /// text, so the empty value of a home page that has not loaded opens an empty list rather than
+    /// failing the navigation.
     /// </summary>
     [QueryProperty(nameof(FactoryId), nameof(FactoryId))]
     public class LinesViewModel : BaseViewModel
     {
-        private int factoryId;
+        private string factoryId;
 
         public ObservableCollection<Lines> Lines { get; }
         public Command LoadLinesCommand { get; }
 
-        public int FactoryId
+        public string FactoryId
         {
             get => factoryId;
             set

@@ -12,9 +12,19 @@ namespace ElvoVan.Tests
         public void Lines_ShowTheFactorysOwnLinesNumbered_AndPullLoadsAgain()
         {
             StartSignedIn();
+            // Opened before the home page has its factory, the page opens with no lines.
+            var home = ViewModel<AboutViewModel>();
+            Phone.Invoke(() => home.Id = null);
             Phone.Tap("الخطوط لخاصة بالشركة");
             WaitForPage<LinesPage>();
             var lines = ViewModel<LinesViewModel>();
+            WaitFor(() => !lines.IsBusy && lines.Lines.Count == 0);
+
+            Phone.Go("..");
+            Phone.Invoke(() => home.Id = 1);
+            Phone.Tap("الخطوط لخاصة بالشركة");
+            WaitFor(() => Phone.CurrentPage is LinesPage && ViewModel<LinesViewModel>() != lines);
+            lines = ViewModel<LinesViewModel>();
             string[] Shown() => Phone.Invoke(() => lines.Lines.Select(line => $"{line.Index} {line.LineName} {line.Name} {line.From} {line.To}").ToArray());
             var expected = new[] { "1 خط 1 الخط الشرقي مدينة نصر العاشر من رمضان", "2 خط 2 الخط الغربي المهندسين العاشر من رمضان" };
             WaitFor(() => Shown().SequenceEqual(expected));
