@@ -93,13 +93,13 @@ namespace ElvoVan.ViewModels
             Application.Current.Properties["EmailM"] = null;
             Application.Current.Properties["PasswordM"] = null;
             Application.Current.Properties["RemeberMeM"] = null;
-            // The page goes with the replaced MainPage, which sends App no PageDisappearing.
-            StopCheckingWifi();
             // Replacing MainPage must run on the UI thread, since this is reached from an async
             // continuation.
             Device.BeginInvokeOnMainThread(() =>
             {
                 Application.Current.MainPage = new Views.LoginPage();
+                // This page went with the replaced MainPage, which sends App no PageDisappearing.
+                StopCheckingWifi();
 
                 // The alert is shown on the login page that replaces this one.
                 Application.Current.MainPage.DisplayAlert("فشل تسجيل الدخول", "من فضلك قم بإدخال بريد الكتروني صحيح ورقم سري صحيح", "حسنا");
