@@ -123,15 +123,8 @@ namespace HeadlessHost
             var end = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < end)
             {
-                try
-                {
-                    if (Invoke(condition))
-                        return true;
-                }
-                catch (InvalidOperationException)
-                {
-                    // A collection changed by another thread while the condition read it.
-                }
+                if (Invoke(condition))
+                    return true;
                 Thread.Sleep(20);
             }
             return false;
