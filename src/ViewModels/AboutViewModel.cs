@@ -60,12 +60,9 @@ namespace ElvoVan.ViewModels
                 Payment = factories?.data?.payment;
                 AllPayment = factories?.data?.allPayment;
 
-                var allPayment = factories?.data?.allPayment;
-                var payment = factories?.data?.payment;
-
                 // Paid amount is total minus due, and stays null unless both are known: allPayment
                 // 500 and payment 120 give 380.
-                PaymentDone = (allPayment == null || payment == null) ? default(decimal?) : allPayment.GetValueOrDefault() - payment.GetValueOrDefault();
+                PaymentDone = AllPayment - Payment;
                 if (factories?.data?.image != null)
                 {
                     // The stream factory builds a fresh MemoryStream each time the image source is

@@ -18,7 +18,7 @@ namespace ElvoVan.Views
             BindingContext = vm;
           
             
-            ((LocationsMapViewModel)BindingContext).PropertyChanged += MapsPropertyChanged;
+            vm.PropertyChanged += MapsPropertyChanged;
 
         }
         private void MapsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
