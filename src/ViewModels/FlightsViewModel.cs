@@ -45,7 +45,7 @@ namespace ElvoVan.ViewModels
                 SetProperty(ref orderIndex, value);
                 // Sorting runs every time the picker index changes, even when the value is
                 // unchanged.
-                FilterTrips(value);
+                SortTrips(value);
             }
         }
 
@@ -59,7 +59,7 @@ namespace ElvoVan.ViewModels
         /// Indexes 0 to 2 sort ascending by name, start time and done flag, and 3 to 5 sort
         /// descending by the same keys. Any other index keeps the current row order.
         /// </summary>
-        private void FilterTrips(int index)
+        private void SortTrips(int index)
         {
             var sortedlist = AllTrips.OrderBy(x => x.Index);
             switch (index)
@@ -114,10 +114,10 @@ namespace ElvoVan.ViewModels
         private void FilterWithDate()
         {
             // Trips with no start time are excluded, because a comparison with null is false.
-            var sortedlist = AllTrips.Where(x => x.startDateTime?.Date >= dateFrom.Date).Where(x => x.startDateTime?.Date <= dateto.Date);
+            var filteredlist = AllTrips.Where(x => x.startDateTime?.Date >= dateFrom.Date).Where(x => x.startDateTime?.Date <= dateto.Date);
             Trips.Clear();
             int row = 1;
-            foreach (var item in sortedlist)
+            foreach (var item in filteredlist)
             {
                 item.Index = row++;
                 if (item.startDateTime != null && item.endtDateTime != null)

@@ -41,7 +41,7 @@ namespace ElvoVan.ViewModels
             LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand(TripsId));
         }
 
-        async Task ExecuteLoadItemsCommand(int lineId)
+        async Task ExecuteLoadItemsCommand(int tripId)
         {
             // A call made while a load is running is dropped, not queued.
             if (IsBusy)
@@ -51,7 +51,7 @@ namespace ElvoVan.ViewModels
                 
             try
             {
-                var result = await WebService.GetTripsPassengersById(Constants.FactoryIdM, lineId);
+                var result = await WebService.GetTripsPassengersById(Constants.FactoryIdM, tripId);
 
                 // Items are cleared only after the service returns, so a failed request keeps the
                 // previous list.
