@@ -44,14 +44,14 @@ namespace HeadlessHost
                 Print($"alert: {alert.Title}: {alert.Message}");
                 alert.SetResult(false);
             });
-            MessagingCenter.Subscribe<VisualElement>(this, Popup.ShowMessage, popup =>
+            MessagingCenter.Subscribe<Popup>(this, Popup.ShowMessage, popup =>
             {
-                popups.Add((Popup)popup);
+                popups.Add(popup);
                 Print($"popup shown: {popup.GetType().Name}");
             });
-            MessagingCenter.Subscribe<VisualElement>(this, Popup.DismissMessage, popup =>
+            MessagingCenter.Subscribe<Popup>(this, Popup.DismissMessage, popup =>
             {
-                popups.Remove((Popup)popup);
+                popups.Remove(popup);
                 Print($"popup dismissed: {popup.GetType().Name}");
             });
         }

@@ -19,7 +19,7 @@ namespace Xamarin.CommunityToolkit.UI.Views
 
         public void Dismiss(object result)
         {
-            MessagingCenter.Send<VisualElement>(this, DismissMessage);
+            MessagingCenter.Send<Popup>(this, DismissMessage);
         }
     }
 }
@@ -32,7 +32,7 @@ namespace Xamarin.CommunityToolkit.Extensions
     {
         public static void ShowPopup(this Page page, Popup popup)
         {
-            MessagingCenter.Send<VisualElement>(popup, Popup.ShowMessage);
+            MessagingCenter.Send<Popup>(popup, Popup.ShowMessage);
         }
     }
 }
